@@ -161,7 +161,7 @@ namespace CFunctionInterface
             {
                 fixed (byte* pData = cData)
                 {
-                    length = CStaticFunction.DecodeBarCodeByZBar2(pData, width, height, ref decodeResult[0]);
+                    length = CStaticFunction.DecodeBarCodeByZBar2(pData, height, width, ref decodeResult[0]);
                 }
             }
             // The native side fills signed bytes. They are reinterpreted bit for bit as bytes so
