@@ -447,6 +447,7 @@ namespace CFunctionInterface
             Tiff,
             Hevc
         }
+        [Serializable]
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public struct SqColorParam
         {
