@@ -18,7 +18,7 @@ namespace CFunctionInterface.Tests
         /// A white width x height image as base64 of packed BGR bytes, holding the code that ZXing
         /// writes for text with its top-left corner at (x, y).
         /// </summary>
-        private string Image(int width, int height, BarcodeFormat format, string text, int x, int y, int codeWidth, int codeHeight)
+        internal static string Image(int width, int height, BarcodeFormat format, string text, int x, int y, int codeWidth, int codeHeight)
         {
             byte[] bgr = Enumerable.Repeat((byte)255, width * height * 3).ToArray();
             var writer = new BarcodeWriterPixelData { Format = format, Options = new EncodingOptions { Width = codeWidth, Height = codeHeight, Margin = 2 } };
@@ -33,7 +33,7 @@ namespace CFunctionInterface.Tests
                     }
                 }
             }
-            return function.GetBase64(bgr);
+            return new CFunction().GetBase64(bgr);
         }
 
         [Fact]
