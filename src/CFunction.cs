@@ -289,6 +289,7 @@ namespace CFunctionInterface
         {
             Process cmd = new Process();
             bool cmdStart = false;
+            Exception startError = null;
             GuidString = Guid.NewGuid().ToString();
             Task.Factory.StartNew(() =>
             {
@@ -302,13 +303,20 @@ namespace CFunctionInterface
                     cmd.Start();
                     cmdStart = true;
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    startError = ex;
+                }
             });
 
-            // Blocks the caller until Start has returned on the background task.
+            // Blocks the caller until Start has returned on the background task, and throws what
+            // Start threw if the server could not be started.
             while (!cmdStart)
             {
+                if (startError != null)
+                {
+                    throw startError;
+                }
                 Thread.Sleep(1);
             }
             // A fixed pause before the proxy is created. Activator.GetObject does not connect by

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.Remoting;
+using System.Threading.Tasks;
 using Xunit;
 using ZXing;
 
@@ -37,6 +38,17 @@ namespace CFunctionInterface.Tests
             CFunction.CloseInterface(caller.GuidString);
             CFunction.CloseInterface(caller.GuidString);
             CFunction.CloseInterface(Guid.NewGuid().ToString());
+        }
+
+        [Fact]
+        public void AServerThatCannotStartIsReportedToTheCaller()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(folder);
+            Task<Exception> call = Task.Run(() => Record.Exception(() => new CFunction().GetCFunctionInterface(folder)));
+            Assert.True(call.Wait(10000), "GetCFunctionInterface still waits for a server that never started");
+            Assert.NotNull(call.Result);
+            Directory.Delete(folder);
         }
     }
 }
