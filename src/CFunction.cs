@@ -77,6 +77,7 @@ namespace CFunctionInterface
                 Queuethresh.Enqueue(m);
             }
 
+            isContinuel = true;
             List<Task> tasks = new List<Task>();
             // Twenty workers share one threshold queue. Each worker takes thresholds until the
             // queue is empty or a decode succeeds, so every threshold is tried at most once across
@@ -99,7 +100,7 @@ namespace CFunctionInterface
             return result;
         }
 
-        bool isContinuel = true; //是否继续解析下去
+        volatile bool isContinuel = true; //是否继续解析下去
         public ConcurrentQueue<int> Queuethresh = new ConcurrentQueue<int>();
         public ConcurrentQueue<string> QueueResult = new ConcurrentQueue<string>();
         private unsafe void DecodeDMNew(string data, int width, int height, int rectX, int rectY, int rectWidth, int rectHeight, int thresholdBlockSize, int thresholdParam, string encoding = "utf-8")
@@ -107,7 +108,6 @@ namespace CFunctionInterface
             // The flag is shared by all workers. Once any worker stores a result, the others stop
             // at their next loop check, though an attempt already inside the native call still
             // finishes.
-            isContinuel = true;
             while (isContinuel)
             {
                 try
@@ -146,6 +146,8 @@ namespace CFunctionInterface
                 }
                 catch (Exception)
                 {
+                    isContinuel = false;
+                    throw;
                 }
             }
         }
