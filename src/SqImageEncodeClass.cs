@@ -378,7 +378,7 @@ namespace CFunctionInterface
             public int X;
             public int Y;
             public int Width;
-            private int Height;
+            public int Height;
 
             public PRectangle(PPoint p, PSize s)
             {
