@@ -207,8 +207,9 @@ namespace CFunctionInterface
                 fixed (byte* pData = cData)
                 {
                     // The path of the BarCode3rdparty folder next to the application is passed as
-                    // bytes in the system default code page.
-                    length = CStaticFunction.DecodeBarCodeByWeChat(pData, x, y, imgX, imgY, imgH, imgW, ref decodeResult[0], Encoding.Default.GetBytes(AppDomain.CurrentDomain.BaseDirectory + "\\BarCode3rdparty"));
+                    // bytes in the system default code page, ending in a zero byte, as the native
+                    // side takes no length.
+                    length = CStaticFunction.DecodeBarCodeByWeChat(pData, x, y, imgX, imgY, imgH, imgW, ref decodeResult[0], Encoding.Default.GetBytes(AppDomain.CurrentDomain.BaseDirectory + "\\BarCode3rdparty\0"));
                 }
             }
             byte[] targetBytes = Array.ConvertAll(decodeResult, new Converter<sbyte, byte>((b) =>
