@@ -41,13 +41,13 @@ namespace CFunctionInterface.Tests
         }
 
         [Fact]
-        public void AServerThatCannotStartIsReportedToTheCaller()
+        public async Task AServerThatCannotStartIsReportedToTheCaller()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(folder);
             Task<Exception> call = Task.Run(() => Record.Exception(() => new CFunction().GetCFunctionInterface(folder)));
-            Assert.True(call.Wait(10000), "GetCFunctionInterface still waits for a server that never started");
-            Assert.NotNull(call.Result);
+            Assert.Same(call, await Task.WhenAny(call, Task.Delay(10000)));
+            Assert.NotNull(await call);
             Directory.Delete(folder);
         }
     }
