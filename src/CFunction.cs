@@ -64,10 +64,8 @@ namespace CFunctionInterface
         public string DecodeDM(string data, int width, int height, int rectX, int rectY, int rectWidth, int rectHeight, int thresholdBlockSize, int thresholdParam, string encoding = "utf-8")
         {
             //调用之前，先清空队列，以防万一
-            int temp2;
-            while (Queuethresh.TryDequeue(out temp2)) ;
-            string temp3;
-            while (QueueResult.TryDequeue(out temp3)) ;
+            while (Queuethresh.TryDequeue(out _)) ;
+            while (QueueResult.TryDequeue(out _)) ;
 
             // Builds 40 thresholds in the order 60, 61, 57, 58 … 3, 4. Stepping n by 3 from 60
             // while n >= 2 gives 20 values of n, and each m is n + 1.
@@ -77,7 +75,7 @@ namespace CFunctionInterface
                 Queuethresh.Enqueue(m);
             }
 
-            isContinuel = true;
+            isContinue = true;
             List<Task> tasks = new List<Task>();
             // Twenty workers share one threshold queue. Each worker takes thresholds until the
             // queue is empty or a decode succeeds, so every threshold is tried at most once across
@@ -100,7 +98,7 @@ namespace CFunctionInterface
             return result;
         }
 
-        volatile bool isContinuel = true; //是否继续解析下去
+        volatile bool isContinue = true; //是否继续解析下去
         public ConcurrentQueue<int> Queuethresh = new ConcurrentQueue<int>();
         public ConcurrentQueue<string> QueueResult = new ConcurrentQueue<string>();
         private unsafe void DecodeDMNew(string data, int width, int height, int rectX, int rectY, int rectWidth, int rectHeight, int thresholdBlockSize, int thresholdParam, string encoding = "utf-8")
@@ -108,7 +106,7 @@ namespace CFunctionInterface
             // The flag is shared by all workers. Once any worker stores a result, the others stop
             // at their next loop check, though an attempt already inside the native call still
             // finishes.
-            while (isContinuel)
+            while (isContinue)
             {
                 try
                 {
@@ -116,7 +114,7 @@ namespace CFunctionInterface
                     //从队列中取 thresh
                     if (!Queuethresh.TryDequeue(out thresh))
                     {
-                        isContinuel = false;
+                        isContinue = false;
                         break;
                     }
                     int length = 0;
@@ -135,10 +133,10 @@ namespace CFunctionInterface
                     }
                     // A returned length of 0 gives an empty string, which counts as no result, and
                     // the worker moves on to the next threshold.
-                    string currentResult = Encoding.GetEncoding(encoding).GetString(decodeResult, 0, length); ;
+                    string currentResult = Encoding.GetEncoding(encoding).GetString(decodeResult, 0, length);
                     if (!string.IsNullOrEmpty(currentResult))
                     {
-                        isContinuel = false;
+                        isContinue = false;
                         //把结果存放到队列中
                         QueueResult.Enqueue(currentResult);
                         break;
@@ -146,7 +144,7 @@ namespace CFunctionInterface
                 }
                 catch (Exception)
                 {
-                    isContinuel = false;
+                    isContinue = false;
                     throw;
                 }
             }
@@ -159,19 +157,13 @@ namespace CFunctionInterface
             int length = 0;
             sbyte[] decodeResult = new sbyte[100];
             byte[] cData = Base64ToByte(data);
-            unsafe
+            fixed (byte* pData = cData)
             {
-                fixed (byte* pData = cData)
-                {
-                    length = CStaticFunction.DecodeBarCodeByZBar2(pData, height, width, ref decodeResult[0]);
-                }
+                length = CStaticFunction.DecodeBarCodeByZBar2(pData, height, width, ref decodeResult[0]);
             }
             // The native side fills signed bytes. They are reinterpreted bit for bit as bytes so
             // the encoding can read them.
-            byte[] targetBytes = Array.ConvertAll(decodeResult, new Converter<sbyte, byte>((b) =>
-            {
-                return (byte)b;
-            }));
+            byte[] targetBytes = Array.ConvertAll(decodeResult, b => (byte)b);
             // Only the first length bytes are decoded, so the unused part of the 100-byte buffer
             // is ignored.
             return Encoding.GetEncoding(encoding).GetString(targetBytes, 0, length);
@@ -182,17 +174,11 @@ namespace CFunctionInterface
             int length = 0;
             sbyte[] decodeResult = new sbyte[100];
             byte[] cData = Base64ToByte(data);
-            unsafe
+            fixed (byte* pData = cData)
             {
-                fixed (byte* pData = cData)
-                {
-                    length = CStaticFunction.DecodeBarCodeByZBar3(pData, x, y, imgX, imgY, imgH, imgW, ref decodeResult[0]);
-                }
+                length = CStaticFunction.DecodeBarCodeByZBar3(pData, x, y, imgX, imgY, imgH, imgW, ref decodeResult[0]);
             }
-            byte[] targetBytes = Array.ConvertAll(decodeResult, new Converter<sbyte, byte>((b) =>
-            {
-                return (byte)b;
-            }));
+            byte[] targetBytes = Array.ConvertAll(decodeResult, b => (byte)b);
             return Encoding.GetEncoding(encoding).GetString(targetBytes, 0, length);
         }
 
@@ -202,20 +188,14 @@ namespace CFunctionInterface
             sbyte[] decodeResult = new sbyte[100];
             byte[] cData = Base64ToByte(data);
             
-            unsafe
+            fixed (byte* pData = cData)
             {
-                fixed (byte* pData = cData)
-                {
-                    // The path of the BarCode3rdparty folder next to the application is passed as
-                    // bytes in the system default code page, ending in a zero byte, as the native
-                    // side takes no length.
-                    length = CStaticFunction.DecodeBarCodeByWeChat(pData, x, y, imgX, imgY, imgH, imgW, ref decodeResult[0], Encoding.Default.GetBytes(AppDomain.CurrentDomain.BaseDirectory + "\\BarCode3rdparty\0"));
-                }
+                // The path of the BarCode3rdparty folder next to the application is passed as
+                // bytes in the system default code page, ending in a zero byte, as the native
+                // side takes no length.
+                length = CStaticFunction.DecodeBarCodeByWeChat(pData, x, y, imgX, imgY, imgH, imgW, ref decodeResult[0], Encoding.Default.GetBytes(AppDomain.CurrentDomain.BaseDirectory + "\\BarCode3rdparty\0"));
             }
-            byte[] targetBytes = Array.ConvertAll(decodeResult, new Converter<sbyte, byte>((b) =>
-            {
-                return (byte)b;
-            }));
+            byte[] targetBytes = Array.ConvertAll(decodeResult, b => (byte)b);
             var str = Encoding.GetEncoding(encoding).GetString(targetBytes, 0, length);
             ZalvitixLog.SqLog.Log("Encoding:" + encoding, ZalvitixLog.LogLevel.Info);
             return str;
@@ -337,15 +317,13 @@ namespace CFunctionInterface
 
         public static void CloseInterface(string guidString)
         {
-            Process temp = null;
-            // An unknown GUID leaves temp null, and the method does nothing.
-            _dicProcess.TryGetValue(guidString, out temp);
-            if (temp != null)
+            // An unknown GUID leaves process null, and the method does nothing.
+            _dicProcess.TryGetValue(guidString, out Process process);
+            if (process != null)
             {
                 // Process.Close releases this object's handle to the process. The entry is then
                 // removed, so a second call with the same GUID does nothing.
-                temp.Close();
-                temp = null;
+                process.Close();
                 _dicProcess.Remove(guidString);
                 ZalvitixLog.SqLog.Log("服务Sqray - CFunctionServer -" + guidString + "已关闭", ZalvitixLog.LogLevel.Info);
             }
