@@ -153,7 +153,7 @@ namespace CFunctionInterface
         #endregion
         #region OpenCL函数
         /// <summary>
-        /// Same export name "sobelaf_gray" as the three-argument SobelAFGray above, but with nine
+        /// Same export name "sobelaf_gray" as the three-argument SobelAFGray above, but with eight
         /// parameters. Both bind the identical cudaopencv.dll entry point.
         /// </summary>
         [DllImport("cudaopencv.dll", EntryPoint = "sobelaf_gray", CallingConvention = CallingConvention.Cdecl)]

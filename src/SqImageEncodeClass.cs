@@ -603,9 +603,9 @@ namespace CFunctionInterface
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public struct SqJpegScliceSize
         {
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)8388608)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8388608)]
             public uint[] scliceSize;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)8388608)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8388608)]
             public IntPtr[] jpegDst;
         }
         /// <summary>
