@@ -5,7 +5,7 @@ using Xunit;
 namespace CFunctionInterface.Tests
 {
     /// <summary>
-    /// Job 6: slide conversion through CFunction.
+    /// Slide conversion through CFunction.
     /// </summary>
     public class ConversionTests
     {

@@ -7,8 +7,8 @@ using ZXing.Rendering;
 namespace CFunctionInterface.Tests
 {
     /// <summary>
-    /// Jobs 1 to 4: each decoder on a code that ZXing writes into a larger, non-square image,
-    /// away from the origin.
+    /// Each decoder on a code that ZXing writes into a larger, non-square image, away from the
+    /// origin.
     /// </summary>
     public class DecoderTests
     {

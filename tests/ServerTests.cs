@@ -8,8 +8,8 @@ using ZXing;
 namespace CFunctionInterface.Tests
 {
     /// <summary>
-    /// Job 7: the library starts CFunctionServer.exe from the test's own folder and is reached
-    /// through a proxy.
+    /// The library starts CFunctionServer.exe from the test's own folder and is reached through a
+    /// proxy.
     /// </summary>
     public class ServerTests
     {
